@@ -97,21 +97,21 @@ namespace PDE_Piatek
                 
                 // Compute norm <P> and average value <x> of the wavefunction
                 p=0;   // norm
-                double dex = 0; // <x>
-                double cpx = 0; // |psi(x)|^2
+                double meanX = 0; // <x>
+                double density = 0; // |psi(x)|^2
                 for(int i=0; i<Nx; i++) {
-                    cpx = psi[i].Norm();
-                    p += cpx;
-                    dex += x(i) * cpx;
+                    density = psi[i].Norm();
+                    p += density;
+                    meanX += x(i) * density;
                 }
 
                 // dx turns the sums into integrals: the first line reports the norm, which should
                 // stay near 1, the second <x>.
                 p *= dx;
-                dex *= dx;
+                meanX *= dx;
 
                 Console.WriteLine(n.ToString(formatProvider) + "\t" + t(n).ToString(formatProvider) 
-                    + "\t" + p.ToString(formatProvider) + "\t" + dex.ToString(formatProvider) );
+                    + "\t" + p.ToString(formatProvider) + "\t" + meanX.ToString(formatProvider) );
             }
 
             Console.WriteLine( "\n\nOK.\n\n" );
